@@ -14,7 +14,7 @@ using System.Text.Json;
 namespace ClientSide.Components.Pages
 {
     [Route("/PhonAuth")]
-    public class PhonAuth : ComponentBase
+    public class PhonAuth : ComponentBase, IDisposable
     {
 
 

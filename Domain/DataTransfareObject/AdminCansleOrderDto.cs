@@ -1,0 +1,6 @@
+namespace Domain.DataTransfareObject;
+
+public class AdminCansleOrderDto
+{
+    public int OrderId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Domain.DataTransfareObject;
+
+public class CreateBarberDto
+{
+    public string Name { get; set; }
+}

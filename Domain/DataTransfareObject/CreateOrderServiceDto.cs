@@ -1,0 +1,6 @@
+namespace Domain.DataTransfareObject;
+
+public class CreateOrderServiceDto
+{
+    public int ServiceId { get; set; }
+}

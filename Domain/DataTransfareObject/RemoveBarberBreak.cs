@@ -1,0 +1,6 @@
+namespace Domain.DataTransfareObject;
+
+public class RemoveBarberBreak
+{
+    public int BarberId { get; set; }
+}

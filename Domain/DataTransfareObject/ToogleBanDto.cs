@@ -1,0 +1,7 @@
+namespace Domain.DataTransfareObject;
+
+public class ToogleBanDto
+{
+    public string LocalPhonNumber { get; set; }
+    public string BanPhonNumber { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Domain.DatabaseModels;
+
+/// <summary>One service booked in an order.</summary>
+public class OrderServiceModel
+{
+    public int ServiceId { get; set; }
+}
