@@ -11,7 +11,7 @@ builder.Services.AddClientServices(new HttpClient { BaseAddress = new Uri(builde
 
 var app = builder.Build();
 
-app.UseStaticFiles();
+app.MapStaticAssets();
 app.UseAntiforgery();
 app.MapRazorComponents<App>().AddInteractiveServerRenderMode();
 
