@@ -37,6 +37,18 @@ public abstract class AppTest : BunitContext
     protected string Location => Get<NavigationManager>().Uri;
     protected static DateTime Tomorrow => new DateTimeService().IsraelNow().Date.AddDays(1);
 
+    /// <summary>
+    /// Waits for the assertion to pass and then for the renders that follow it to end, since a
+    /// component renders again after each await, and a click on an older render is lost.
+    /// </summary>
+    protected static void WaitFor<T>(IRenderedComponent<T> cut, Action assertion, int seconds = 2) where T : IComponent
+    {
+        cut.WaitForAssertion(assertion, TimeSpan.FromSeconds(seconds));
+        for (var count = -1; count != cut.RenderCount; Thread.Sleep(150)) count = cut.RenderCount;
+    }
+
+    protected static void Settle<T>(IRenderedComponent<T> cut) where T : IComponent => WaitFor(cut, () => { });
+
     protected static IElement Button<T>(IRenderedComponent<T> cut, string text) where T : IComponent =>
         cut.FindAll("button").First(b => b.TextContent.Contains(text));
 

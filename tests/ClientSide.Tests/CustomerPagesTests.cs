@@ -19,7 +19,7 @@ public class HomeTests : AppTest
         await AddBarber();
 
         var cut = Render<Home>();
-        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll(".service-block").Count));
+        WaitFor(cut, () => Assert.Equal(2, cut.FindAll(".service-block").Count));
         Assert.Equal(2, cut.FindAll(".gallery-item img").Count);
         Assert.StartsWith("data:image/png;base64,", cut.Find(".gallery-item img").GetAttribute("src"));
 
@@ -39,7 +39,7 @@ public class HomeTests : AppTest
         await AddBarber("Samir");
         await AddBarber("Rami");
         var cut = Render<Home>();
-        cut.WaitForAssertion(() => Assert.Equal(4, cut.FindAll(".service-block").Count));
+        WaitFor(cut, () => Assert.Equal(4, cut.FindAll(".service-block").Count));
 
         cut.FindAll(".service-block")[0].Click();
         cut.FindAll(".service-block")[3].Click();
@@ -56,7 +56,8 @@ public class HomeTests : AppTest
         await SignIn(Customer);
         var barber = await AddBarber();
         var cut = Render<Home>();
-        cut.WaitForAssertion(() => cut.FindAll(".service-block")[0].Click());
+        WaitFor(cut, () => _ = cut.FindAll(".service-block")[0]);
+        cut.FindAll(".service-block")[0].Click();
         cut.Find(".elegant-book-btn").Click();
         Assert.EndsWith($"/{barber.Id}/ScheduleView/{barber.Services[0].Id}/50", Location);
     }
@@ -66,7 +67,8 @@ public class HomeTests : AppTest
     {
         var barber = await AddBarber();
         var cut = Render<Home>();
-        cut.WaitForAssertion(() => cut.FindAll(".service-block")[1].Click());
+        WaitFor(cut, () => _ = cut.FindAll(".service-block")[1]);
+        cut.FindAll(".service-block")[1].Click();
         cut.Find(".elegant-book-btn").Click();
         Assert.EndsWith("/PhonAuth?redirect=" + Uri.EscapeDataString($"/{barber.Id}/ScheduleView/{barber.Services[1].Id}/30"), Location);
         Assert.Equal(AlertType.Error, Alert.Type);
@@ -80,12 +82,12 @@ public class HomeTests : AppTest
         await Book(barber, Tomorrow.AddHours(9), Customer);
 
         var cut = Render<Home>();
-        cut.WaitForAssertion(() => Assert.Contains("09:00 - 09:45", cut.Find(".order-reminder-collapsible").TextContent));
-        cut.WaitForAssertion(() => Assert.Contains("باقي", cut.Find(".countdown-row").TextContent), TimeSpan.FromSeconds(3));
+        WaitFor(cut, () => Assert.Contains("09:00 - 09:45", cut.Find(".order-reminder-collapsible").TextContent));
+        WaitFor(cut, () => Assert.Contains("باقي", cut.Find(".countdown-row").TextContent), 3);
 
         cut.Find(".cancel-order-btn").Click();
         cut.Find(".cancel-confirmation .confirm-btn").Click();
-        cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".order-reminder-collapsible")));
+        WaitFor(cut, () => Assert.Empty(cut.FindAll(".order-reminder-collapsible")));
         Assert.Equal(AlertType.Success, Alert.Type);
         Assert.Null((await Get<IOrderService>().GetLastOrder(Customer)).Value);
     }
@@ -120,7 +122,7 @@ public class PhonAuthTests : AppTest
         cut.Find("input[type=tel]").Change(Customer);
         cut.Find("input[type=text]").Change("Karim");
         cut.FindAll(".save-button")[0].Click();
-        cut.WaitForAssertion(() => cut.Find(".info-message"), TimeSpan.FromSeconds(5));
+        WaitFor(cut, () => _ = cut.Find(".info-message"), 5);
         var code = Get<IUserService>().GetUserByPhonNumber(Customer).Result.Value.Code;
 
         Button(cut, "تغيير الرقم").Click();
@@ -131,7 +133,7 @@ public class PhonAuthTests : AppTest
 
         cut.Find("input[type=text]").Change(code);
         Button(cut, "تأكيد الرمز").Click();
-        cut.WaitForAssertion(() => Assert.EndsWith("/1/ScheduleView/2,3/80", Location));
+        WaitFor(cut, () => Assert.EndsWith("/1/ScheduleView/2,3/80", Location));
         Assert.Equal(Customer, Get<PhoneNumberService>().GetPhoneNumber());
     }
 
@@ -158,7 +160,7 @@ public class PhonAuthTests : AppTest
         Button(cut, "لدي رمز سابق").Click();
         cut.Find("input[type=text]").Change("0000x");
         Button(cut, "تأكيد الرمز").Click();
-        cut.WaitForAssertion(() => Assert.Equal(Get<LocalizationService>()["LoginAlert-ErrorCode"], Alert.Message));
+        WaitFor(cut, () => Assert.Equal(Get<LocalizationService>()["LoginAlert-ErrorCode"], Alert.Message));
         Assert.Null(Get<PhoneNumberService>().GetPhoneNumber());
     }
 
@@ -172,17 +174,21 @@ public class PhonAuthTests : AppTest
         Button(cut, "لدي رمز سابق").Click();
         cut.Find("input[type=text]").Change(code);
         Button(cut, "تأكيد الرمز").Click();
-        cut.WaitForAssertion(() => Assert.Equal(Get<NavigationManager>().BaseUri, Location));
+        WaitFor(cut, () => Assert.Equal(Get<NavigationManager>().BaseUri, Location));
     }
 }
 
 public class ScheduleViewTests : AppTest
 {
-    private IRenderedComponent<ScheduleView> Open(Domain.DatabaseModels.BarberModel barber) =>
-        Render<ScheduleView>(p => p
+    private IRenderedComponent<ScheduleView> Open(Domain.DatabaseModels.BarberModel barber)
+    {
+        var cut = Render<ScheduleView>(p => p
             .Add(x => x.BarberId, barber.Id)
             .Add(x => x.Services, string.Join(",", barber.Services.Select(s => s.Id)))
             .Add(x => x.TotalPrice, 80));
+        WaitFor(cut, () => Assert.Empty(cut.FindAll(".loading-area")));
+        return cut;
+    }
 
     private static string[] Slots(IRenderedComponent<ScheduleView> cut) =>
         cut.FindAll(".slot-item").Select(s => s.TextContent).ToArray();
@@ -194,11 +200,11 @@ public class ScheduleViewTests : AppTest
         var barber = await AddBarber();
         var cut = Open(barber);
         cut.FindAll(".arrow-btn")[1].Click();
-        cut.WaitForAssertion(() => Assert.Equal(["09:00", "09:45", "10:30", "11:15"], Slots(cut)));
+        WaitFor(cut, () => Assert.Equal(["09:00", "09:45", "10:30", "11:15"], Slots(cut)));
 
         cut.FindAll(".slot-item")[1].Click();
         cut.Find(".confirm-area button").Click();
-        cut.WaitForAssertion(() => Assert.EndsWith("/", Location));
+        WaitFor(cut, () => Assert.EndsWith("/", Location));
         Assert.Equal(AlertType.Success, Alert.Type);
         var order = (await Get<IOrderService>().GetLastOrder(Customer)).Value!;
         Assert.Equal(Tomorrow.AddHours(9.75), order.FromTime);
@@ -214,7 +220,7 @@ public class ScheduleViewTests : AppTest
         for (var i = 0; i < 6; i++)
         {
             cut.FindAll(".arrow-btn")[1].Click();
-            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".loading-area")));
+            WaitFor(cut, () => Assert.Empty(cut.FindAll(".loading-area")));
         }
         Assert.True(cut.FindAll(".arrow-btn")[1].HasAttribute("disabled"));
         Assert.Equal(Tomorrow.AddDays(5).ToString("MM/dd/yyyy"), cut.Find(".chosen-date").TextContent);
@@ -232,7 +238,7 @@ public class ScheduleViewTests : AppTest
         });
         var cut = Open(barber);
         cut.FindAll(".arrow-btn")[1].Click();
-        cut.WaitForAssertion(() => Assert.Equal(["09:45", "11:15"], Slots(cut)));
+        WaitFor(cut, () => Assert.Equal(["09:45", "11:15"], Slots(cut)));
     }
 
     [Fact]
@@ -242,9 +248,10 @@ public class ScheduleViewTests : AppTest
         await Get<IUserService>().ToogleBan(new ToogleBanDto { LocalPhonNumber = Admin, BanPhonNumber = Customer });
         var cut = Open(await AddBarber());
         cut.FindAll(".arrow-btn")[1].Click();
-        cut.WaitForAssertion(() => cut.FindAll(".slot-item")[0].Click());
+        WaitFor(cut, () => _ = cut.FindAll(".slot-item")[0]);
+        cut.FindAll(".slot-item")[0].Click();
         cut.Find(".confirm-area button").Click();
-        cut.WaitForAssertion(() => Assert.Contains("حظر", Alert.Message));
+        WaitFor(cut, () => Assert.Contains("حظر", Alert.Message));
         Assert.Null((await Get<IOrderService>().GetLastOrder(Customer)).Value);
     }
 }
