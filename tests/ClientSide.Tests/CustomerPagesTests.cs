@@ -116,14 +116,14 @@ public class PhonAuthTests : AppTest
     }
 
     [Fact]
-    public void Sends_a_code_and_signs_in_with_it_then_goes_back()
+    public async Task Sends_a_code_and_signs_in_with_it_then_goes_back()
     {
         var cut = Open("?redirect=%2F1%2FScheduleView%2F2%2C3%2F80");
         cut.Find("input[type=tel]").Change(Customer);
         cut.Find("input[type=text]").Change("Karim");
         cut.FindAll(".save-button")[0].Click();
         WaitFor(cut, () => _ = cut.Find(".info-message"), 5);
-        var code = Get<IUserService>().GetUserByPhonNumber(Customer).Result.Value.Code;
+        var code = (await Get<IUserService>().GetUserByPhonNumber(Customer)).Value.Code;
 
         Button(cut, "تغيير الرقم").Click();
         var send = cut.FindAll(".save-button")[0];
