@@ -14,6 +14,8 @@ public class Program
     public static void Main(string[] args)
     {
         var builder = WebApplication.CreateBuilder(args);
+        // The app uploads videos of up to 100 MB.
+        builder.WebHost.ConfigureKestrel(kestrel => kestrel.Limits.MaxRequestBodySize = 100 * 1024 * 1024);
         var app = builder.Build();
         var adminPhone = app.Configuration["AdminPhonNumber"];
         var store = new Store();
