@@ -94,13 +94,12 @@ public class BarbersManagementTests : AppTest
 
 public class OrdersManagementTests : AppTest
 {
-    private async Task<IRenderedComponent<OrdersManagement>> OpenDay(int barberId)
+    private IRenderedComponent<OrdersManagement> OpenDay(int barberId)
     {
         var cut = Render<OrdersManagement>();
         WaitFor(cut, () => Assert.Equal(2, cut.FindAll("#barbers option").Count));
         cut.Find("#barbers").Change(barberId.ToString());
         cut.Find("#dates").Change(Tomorrow.ToString("yyyy-MM-dd"));
-        await Task.CompletedTask;
         return cut;
     }
 
@@ -111,7 +110,7 @@ public class OrdersManagementTests : AppTest
         var barber = await AddBarber();
         await Book(barber, Tomorrow.AddHours(10), Customer);
 
-        var cut = await OpenDay(barber.Id);
+        var cut = OpenDay(barber.Id);
         WaitFor(cut, () => Assert.Contains("Beard", cut.Find(".order-services").TextContent));
         Assert.Contains("Karim", cut.Find(".order-card").TextContent);
         Assert.Contains("10:00", cut.Find(".order-card").TextContent);
@@ -130,7 +129,7 @@ public class OrdersManagementTests : AppTest
         var barber = await AddBarber();
         for (var i = 0; i < 21; i++) await Book(barber, Tomorrow.AddHours(9).AddMinutes(5 * i), Customer, 5);
 
-        var cut = await OpenDay(barber.Id);
+        var cut = OpenDay(barber.Id);
         WaitFor(cut, () => Assert.Equal(20, cut.FindAll(".order-card").Count));
         cut.Find(".load-more-section button").Click();
         WaitFor(cut, () => Assert.Equal(21, cut.FindAll(".order-card").Count));
