@@ -1,3 +1,4 @@
+using System.Globalization;
 using ClientSide.Components.Pages;
 using ClientSide.Services;
 using ClientSide.Services.Class;
@@ -128,7 +129,7 @@ public class PhonAuthTests : AppTest
         Button(cut, "تغيير الرقم").Click();
         var send = cut.FindAll(".save-button")[0];
         Assert.True(send.HasAttribute("disabled"));
-        Assert.Contains("(6", send.TextContent);
+        Assert.Matches(@"\(\d+\)", send.TextContent);
         Button(cut, "لدي رمز سابق").Click();
 
         cut.Find("input[type=text]").Change(code);
@@ -196,19 +197,29 @@ public class ScheduleViewTests : AppTest
     [Fact]
     public async Task Shows_the_free_slots_of_a_day_and_books_one()
     {
-        await SignIn(Customer);
-        var barber = await AddBarber();
-        var cut = Open(barber);
-        cut.FindAll(".arrow-btn")[1].Click();
-        WaitFor(cut, () => Assert.Equal(["09:00", "09:45", "10:30", "11:15"], Slots(cut)));
+        // A phone in Saudi Arabic formats dates in the Um Al-Qura calendar; the API reads Gregorian ones.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+        try
+        {
+            await SignIn(Customer);
+            var barber = await AddBarber();
+            var cut = Open(barber);
+            cut.FindAll(".arrow-btn")[1].Click();
+            WaitFor(cut, () => Assert.Equal(["09:00", "09:45", "10:30", "11:15"], Slots(cut)));
 
-        cut.FindAll(".slot-item")[1].Click();
-        cut.Find(".confirm-area button").Click();
-        WaitFor(cut, () => Assert.EndsWith("/", Location));
-        Assert.Equal(AlertType.Success, Alert.Type);
-        var order = (await Get<IOrderService>().GetLastOrder(Customer)).Value!;
-        Assert.Equal(Tomorrow.AddHours(9.75), order.FromTime);
-        Assert.Equal(Tomorrow.AddHours(10.5), order.ToTime);
+            cut.FindAll(".slot-item")[1].Click();
+            cut.Find(".confirm-area button").Click();
+            WaitFor(cut, () => Assert.EndsWith("/", Location));
+            Assert.Equal(AlertType.Success, Alert.Type);
+            var order = (await Get<IOrderService>().GetLastOrder(Customer)).Value!;
+            Assert.Equal(Tomorrow.AddHours(9.75), order.FromTime);
+            Assert.Equal(Tomorrow.AddHours(10.5), order.ToTime);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

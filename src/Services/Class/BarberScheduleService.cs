@@ -17,6 +17,6 @@ public class BarberScheduleService(HttpClient http) : ApiService(http), IBarberS
         Send<bool>(HttpMethod.Delete, $"api/schedules/{shiftId}");
 
     public Task<ServiceReturnModel<List<AvailableSlotModel>>> GetScheduleByDay(int barberId, string dayName, string serviceIds, DateTime date) =>
-        Send<List<AvailableSlotModel>>(HttpMethod.Get,
-            $"api/schedules/{barberId}/{dayName}?services={Uri.EscapeDataString(serviceIds)}&date={date:yyyy-MM-dd}");
+        Send<List<AvailableSlotModel>>(HttpMethod.Get, FormattableString.Invariant(
+            $"api/schedules/{barberId}/{dayName}?services={Uri.EscapeDataString(serviceIds)}&date={date:yyyy-MM-dd}"));
 }

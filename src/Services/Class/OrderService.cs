@@ -23,5 +23,5 @@ public class OrderService(HttpClient http) : ApiService(http), IOrderService
         Send<bool>(HttpMethod.Post, "api/orders", dto);
 
     public Task<ServiceReturnModel<List<OrderModel>>> GetPastOrders(DateTime from, DateTime to) =>
-        Send<List<OrderModel>>(HttpMethod.Get, $"api/orders/past?from={from:yyyy-MM-dd}&to={to:yyyy-MM-dd}");
+        Send<List<OrderModel>>(HttpMethod.Get, FormattableString.Invariant($"api/orders/past?from={from:yyyy-MM-dd}&to={to:yyyy-MM-dd}"));
 }
