@@ -391,14 +391,15 @@ namespace ClientSide.Components.AdminComponents
             {
                 breakMessage = "تم تعيين الاستراحة بنجاح.";
                 // تحديث الكائن المحلي في القائمة بعد النجاح
-                var barber = barberList.FirstOrDefault(b => b.Id == selectedBarberId);
+                // The request's own barber and times, since the admin may pick another meanwhile.
+                var barber = barberList.FirstOrDefault(b => b.Id == dto.BarberId);
                 if (barber != null)
                 {
                     barber.IsInBreak = true;
                     // startBreak and endBreak are not cleared afterwards, so the inputs keep these
                     // values when another barber is selected.
-                    barber.StartBreak = startBreak.Value;
-                    barber.EndBreak = endBreak.Value;
+                    barber.StartBreak = dto.StartBreak;
+                    barber.EndBreak = dto.EndBreak;
                 }
             }
             else
@@ -426,7 +427,7 @@ namespace ClientSide.Components.AdminComponents
             {
                 breakMessage = "تم إيقاف الاستراحة بنجاح.";
                 // تحديث الكائن المحلي في القائمة بعد النجاح
-                var barber = barberList.FirstOrDefault(b => b.Id == selectedBarberId);
+                var barber = barberList.FirstOrDefault(b => b.Id == dto.BarberId);
                 if (barber != null)
                 {
                     // Only the flag is reset. StartBreak and EndBreak keep their old values, but

@@ -1130,11 +1130,11 @@ namespace ClientSide.Components.AdminComponents
 
         private async Task ConfirmAddShift()
         {
-            // TimeSpan.TryParse accepts more than HH:MM. "9:00" and "09:00" both give 9 hours, but
-            // a bare number such as "17" parses as 17 days, not hours. Start and end are not
-            // compared here, so whatever order was typed is sent on.
-            if (!TimeSpan.TryParse(newShiftStartTimeString, out var startTime) ||
-                !TimeSpan.TryParse(newShiftEndTimeString, out var endTime))
+            // Only H:MM or HH:MM is taken, so "9:00" and "09:00" both give 9 hours and a bare
+            // number such as "17" is refused. Start and end are not compared here, so whatever
+            // order was typed is sent on.
+            if (!TimeSpan.TryParseExact(newShiftStartTimeString, @"h\:mm", CultureInfo.InvariantCulture, out var startTime) ||
+                !TimeSpan.TryParseExact(newShiftEndTimeString, @"h\:mm", CultureInfo.InvariantCulture, out var endTime))
             {
                 _Alert.ShowAlert("تنسيق الوقت غير صحيح (HH:MM)", AlertType.Error);
                 return;
@@ -1176,7 +1176,7 @@ namespace ClientSide.Components.AdminComponents
             // lookup always get a known key.
             editingShiftSelectedDay = ArabicToEnglishDays.FirstOrDefault(kv => kv.Value == shift.DayName).Key ?? "السبت";
             // This uses the same hh\:mm format as the display, so an unchanged edit round-trips
-            // through TryParse in ConfirmEditShift to the same hours and minutes.
+            // through TryParseExact in ConfirmEditShift to the same hours and minutes.
             editingShiftStartTimeString = shift.StartHour.ToString(@"hh\:mm");
             editingShiftEndTimeString = shift.EndHour.ToString(@"hh\:mm");
         }
@@ -1188,8 +1188,8 @@ namespace ClientSide.Components.AdminComponents
 
         private async Task ConfirmEditShift()
         {
-            if (!TimeSpan.TryParse(editingShiftStartTimeString, out var startTime) ||
-                !TimeSpan.TryParse(editingShiftEndTimeString, out var endTime))
+            if (!TimeSpan.TryParseExact(editingShiftStartTimeString, @"h\:mm", CultureInfo.InvariantCulture, out var startTime) ||
+                !TimeSpan.TryParseExact(editingShiftEndTimeString, @"h\:mm", CultureInfo.InvariantCulture, out var endTime))
             {
                 _Alert.ShowAlert("تنسيق الوقت غير صحيح (HH:MM)", AlertType.Error);
                 return;

@@ -77,8 +77,17 @@ namespace ClientSide.Components.AdminComponents
 
                 using var ms = new MemoryStream();
                 // Files over 5 * 1024 * 1024 = 5,242,880 bytes make this read throw instead of
-                // returning a truncated copy.
-                await file.OpenReadStream(5 * 1024 * 1024).CopyToAsync(ms);
+                // returning a truncated copy, and the alert says so.
+                try
+                {
+                    await using var stream = file.OpenReadStream(5 * 1024 * 1024);
+                    await stream.CopyToAsync(ms);
+                }
+                catch (IOException ex)
+                {
+                    _Alert.ShowAlert("فشل في قراءة الصورة: " + ex.Message, AlertType.Error);
+                    return;
+                }
 
                 // A data URL such as "data:image/png;base64,..." feeds the preview img directly
                 // and also enables the add button through CanAddNewImage.
@@ -240,9 +249,10 @@ private async Task AddVideo()
         // The flag must be cleared before awaiting progressTask, or the await would wait for the
         // loop to climb to 90.
         isUploadingVideo = false;
-        uploadProgress = 100;
 
         await progressTask; // نتأكد من توقف النبض
+        // Set once the loop has stopped, so its last step can't push the bar past 100.
+        uploadProgress = 100;
 
         if (result.IsSucceeded)
         {

@@ -36,6 +36,8 @@ namespace ClientSide.Components.AdminComponents
         private int startIndex = 0;
         private const int PageSize = 20;
         private bool hasMore = false;
+        // Counts the fetches started, so that only the latest one's answer is shown.
+        private int fetchVersion = 0;
 
         // تفاصيل الخدمات لكل حجز
         private Dictionary<int, List<ServiceModel>> orderServicesDetails = new();
@@ -392,22 +394,20 @@ namespace ClientSide.Components.AdminComponents
                 date = selectedDate
             };
 
+            var version = ++fetchVersion;
             var result = await _OrderService.GetOrdersLimited(dto);
+            // Another barber or day, or a second click, started a newer fetch while this one
+            // waited: its window is the one that counts.
+            if (version != fetchVersion) return;
             if (result.IsSucceeded && result.Value != null)
             {
                 var fetchedOrders = result.Value;
                 // أضف الجديد إلى القائمة
                 orders.AddRange(fetchedOrders);
 
-                // جلب تفاصيل الخدمات لكل أوردر جديد
-                foreach (var o in fetchedOrders)
-                {
-                    // Details are fetched one order after another. Each call re-renders, so cards
-                    // fill in one at a time rather than all at the end.
-                    await LoadOrderServicesDetails(o);
-                }
-
                 // تحديث حالة hasMore و startIndex
+                // This comes before the details are fetched, so a click on load more meanwhile
+                // asks for the next window.
                 if (fetchedOrders.Count == PageSize)
                 {
                     hasMore = true;
@@ -418,6 +418,14 @@ namespace ClientSide.Components.AdminComponents
                 else
                 {
                     hasMore = false;
+                }
+
+                // جلب تفاصيل الخدمات لكل أوردر جديد
+                foreach (var o in fetchedOrders)
+                {
+                    // Details are fetched one order after another. Each call re-renders, so cards
+                    // fill in one at a time rather than all at the end.
+                    await LoadOrderServicesDetails(o);
                 }
             }
             else
@@ -459,12 +467,14 @@ namespace ClientSide.Components.AdminComponents
             {
                 _Alert.ShowAlert("تم الغاء الحجز بنجاح", AlertType.Success);
                 // The booking is removed locally instead of re-fetched, so the rest of the page
-                // keeps its order and loaded details.
+                // keeps its order and loaded details. The server's list is one shorter too, so
+                // while more can be loaded the next window starts one earlier.
                 var o = orders.FirstOrDefault(o => o.Id == orderId);
                 if (o != null)
                 {
                     orders.Remove(o);
                     orderServicesDetails.Remove(orderId);
+                    if (hasMore) startIndex--;
                 }
             }
             else

@@ -88,6 +88,13 @@ public class BarbersManagementTests : AppTest
         cut.FindAll(".shifts-section .form-grid input")[0].Change("9am");
         Button(cut, "تأكيد").Click();
         Assert.Equal("تنسيق الوقت غير صحيح (HH:MM)", Alert.Message);
+
+        // A bare hour is no time of day, though TimeSpan reads it as that many days.
+        Alert.Clear();
+        cut.FindAll(".shifts-section .form-grid input")[0].Change("09:00");
+        cut.FindAll(".shifts-section .form-grid input")[1].Change("17");
+        Button(cut, "تأكيد").Click();
+        Assert.Equal("تنسيق الوقت غير صحيح (HH:MM)", Alert.Message);
         Assert.Single((await Get<IBarberService>().GetBarberListAsync()).Value[0].BarberSchedules);
     }
 }
@@ -131,10 +138,20 @@ public class OrdersManagementTests : AppTest
 
         var cut = OpenDay(barber.Id);
         WaitFor(cut, () => Assert.Equal(20, cut.FindAll(".order-card").Count));
-        cut.Find(".load-more-section button").Click();
-        WaitFor(cut, () => Assert.Equal(21, cut.FindAll(".order-card").Count));
+        // A cancelled booking moves the later ones a place up on the server.
+        cut.Find(".btn-delete").Click();
+        WaitFor(cut, () => Assert.Equal(19, cut.FindAll(".order-card").Count));
+        // A second click while the first is waiting asks for the same window once.
+        await cut.InvokeAsync(() =>
+        {
+            cut.Find(".load-more-section button").Click();
+            cut.Find(".load-more-section button").Click();
+        });
+        WaitFor(cut, () => Assert.Equal(20, cut.FindAll(".order-card").Count));
+        Settle(cut);
+        Assert.Equal(20, cut.FindAll(".order-card").Count);
         Assert.Empty(cut.FindAll(".load-more-section"));
-        Assert.Contains("10:40", cut.FindAll(".order-card")[20].TextContent);
+        Assert.Contains("10:40", cut.FindAll(".order-card")[19].TextContent);
     }
 }
 
@@ -169,13 +186,16 @@ public class ImagesManagementTests : AppTest
     }
 
     [Fact]
-    public void Refuses_a_file_of_the_wrong_type_and_a_video_over_20_seconds()
+    public void Refuses_a_file_of_the_wrong_type_or_over_5_MB_and_a_video_over_20_seconds()
     {
         JSInterop.Setup<double>("getVideoDuration", "videoInput").SetResult(25);
         var cut = Render<ImagesManagement>();
         Settle(cut);
         cut.FindComponents<InputFile>()[0].UploadFiles(File("a.txt", "text/plain"));
         WaitFor(cut, () => Assert.Equal("الرجاء اختيار ملف صورة فقط!", Alert.Message));
+        Assert.True(Button(cut, "إضافة الصورة").HasAttribute("disabled"));
+        cut.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromBinary(new byte[5 * 1024 * 1024 + 1], "big.png", contentType: "image/png"));
+        WaitFor(cut, () => Assert.StartsWith("فشل في قراءة الصورة", Alert.Message));
         Assert.True(Button(cut, "إضافة الصورة").HasAttribute("disabled"));
 
         cut.FindComponents<InputFile>()[1].UploadFiles(File("v.mp4", "video/mp4"));
