@@ -27,6 +27,8 @@ namespace ClientSide.Components.Pages
 
         // الفيديو الحالي
         private int currentVideoIndex = 0;
+        // The video that playVideo last started, so each newly shown one is started once.
+        private int playedVideoIndex = -1;
 
         [Inject] IJSRuntime js { get; set; } = default!;
         [Inject] private IImageService _Video { get; set; } = default!;
@@ -502,7 +504,9 @@ namespace ClientSide.Components.Pages
                 builder.AddAttribute(63, "class", "video-slider");
 
                 builder.OpenElement(64, "video");
-                // The id "autoVideo" must match the id that PlayVideoScript looks up; if either is
+                // Keyed by the video shown, so a new element loads each new source.
+                builder.SetKey(GalleryVideos[currentVideoIndex].Id);
+                // The id "autoVideo" must match the id that playVideo looks up; if either is
                 // renamed, playback silently stops.
                 builder.AddAttribute(65, "id", "autoVideo");
                 builder.AddAttribute(66, "class", "video-thumbnail");
@@ -553,8 +557,7 @@ namespace ClientSide.Components.Pages
 
             builder.CloseElement();
 
-            // The script is added after the container so playVideo is defined by the time
-            // OnAfterRenderAsync calls it on the first render.
+            // Blazor inserts this script without running it, so the page shell defines playVideo.
             builder.AddMarkupContent(91, PlayVideoScript);
         }
 
@@ -588,8 +591,11 @@ namespace ClientSide.Components.Pages
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
-            if (firstRender)
+            // The videos arrive after the first render, and each arrow click shows another one,
+            // so playback starts once the video element that shows it is rendered.
+            if (GalleryVideos.Any() && playedVideoIndex != currentVideoIndex)
             {
+                playedVideoIndex = currentVideoIndex;
                 await js.InvokeVoidAsync("playVideo");
             }
         }
@@ -663,9 +669,9 @@ namespace ClientSide.Components.Pages
             {
                 // Wraps forward past the end: with 4 videos, index 3 becomes (3 + 1) % 4 = 0.
                 currentVideoIndex = (currentVideoIndex + 1) % GalleryVideos.Count;
-                // Only the index changes here; the source element receives the new Base64Url on
-                // the next render, and playVideo is called to start playback muted, since autoplay
-                // alone may not start it.
+                // Only the index changes here; a new video element gets the new Base64Url on the
+                // next render. This call still reaches the video shown before, and
+                // OnAfterRenderAsync starts the new one muted, since autoplay alone may not.
                 await js.InvokeVoidAsync("playVideo");
             }
         }

@@ -100,18 +100,30 @@ public class AboutUsTests : AppTest
     public async Task Shows_the_barbers_weekly_hours_and_the_videos()
     {
         var barber = await AddBarber();
-        var form = new MultipartFormDataContent { { new ByteArrayContent([0, 0, 0, 24]), "file", "v.mp4" } };
-        form.First().Headers.ContentType = new("video/mp4");
-        await Get<IImageService>().AddVideo(form);
+        foreach (byte b in new byte[] { 24, 25 })
+        {
+            var form = new MultipartFormDataContent { { new ByteArrayContent([0, 0, 0, b]), "file", "v.mp4" } };
+            form.First().Headers.ContentType = new("video/mp4");
+            await Get<IImageService>().AddVideo(form);
+        }
+        // The video that each playVideo call finds on the page.
+        IRenderedComponent<AboutUs>? cut = null;
+        var played = new List<string?>();
+        JSInterop.SetupVoid("playVideo", _ => { played.Add(cut?.FindAll("#autoVideo source").FirstOrDefault()?.GetAttribute("src")); return true; }).SetVoidResult();
 
-        var cut = Render<AboutUs>();
+        cut = Render<AboutUs>();
         WaitFor(cut, () => _ = cut.Find(".barber-card"));
         cut.Find(".barber-card").Click();
         var row = cut.Find(".schedule-table tbody tr").TextContent;
         Assert.Contains("09:00", row);
         Assert.Contains("12:00", row);
-        Assert.StartsWith("data:video/mp4;base64,", cut.Find("#autoVideo source").GetAttribute("src"));
-        JSInterop.VerifyInvoke("playVideo");
+        var first = cut.Find("#autoVideo source").GetAttribute("src");
+        Assert.StartsWith("data:video/mp4;base64,", first);
+        WaitFor(cut, () => Assert.Equal(first, played.LastOrDefault()));
+        cut.Find(".arrow.right").Click();
+        var second = cut.Find("#autoVideo source").GetAttribute("src");
+        Assert.NotEqual(first, second);
+        WaitFor(cut, () => Assert.Equal(second, played.LastOrDefault()));
 
         cut.Find(".waze-button").Click();
         Assert.Null(Alert.Message);
