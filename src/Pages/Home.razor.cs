@@ -11,7 +11,7 @@ using Domain.Models;
 namespace ClientSide.Components.Pages;
 
     [Route("/")]
-    public class Home : LayoutComponentBase
+    public class Home : LayoutComponentBase, IDisposable
     {
         [Inject] private LocalizationService Lang { get; set; }
         [Inject] private IUserService _userservice { get; set; }
@@ -541,8 +541,8 @@ namespace ClientSide.Components.Pages;
         StaticValues.LangSelected = lang;
     }
     /// <summary>
-    /// On failure, or when there is no order, only hasActiveOrder changes. lastOrder keeps its
-    /// previous value and is not read while the flag is false.
+    /// On failure, or when there is no order, hasActiveOrder turns false and the countdown stops.
+    /// lastOrder keeps its previous value and is not read while the flag is false.
     /// </summary>
     private async Task CheckLastOrderAsync()
     {
@@ -559,6 +559,7 @@ namespace ClientSide.Components.Pages;
         }
 
         hasActiveOrder = false;
+        countdownTimer?.Dispose();
     }
 
     private OrderModel? lastOrder;
@@ -587,18 +588,18 @@ namespace ClientSide.Components.Pages;
     // the first tick, so the countdown row is blank for about one second.
     countdownTimer = new System.Timers.Timer(1000);
 
-    // Elapsed fires on a thread-pool thread, so every state change goes to the renderer through
-    // InvokeAsync(StateHasChanged) rather than being rendered directly.
-    countdownTimer.Elapsed += async (s, e) =>
+    // Elapsed fires on a thread-pool thread, so the whole tick runs on the renderer's dispatcher
+    // through InvokeAsync, as the user's handlers and rendering do.
+    countdownTimer.Elapsed += (s, e) => InvokeAsync(async () =>
     {
         var now = dateTimeService.IsraelNow();
         var diff = lastOrder.FromTime - now;
         var diffDay = lastOrder.Date - now;
 
-        // Days-only text is shown when the appointment is on a later day or its start time has
-        // passed. The count is diffDay.Days plus one. For example, an order dated two days ahead
-        // at midnight, seen at 10:00, gives 1 day 14 h, so Days is 1 and the text shows 2.
-        if (diff.TotalSeconds <= 0 || now.Date< lastOrder.Date.Date)
+        // Days-only text is shown when the appointment is on a later day. The count is
+        // diffDay.Days plus one. For example, an order dated two days ahead at midnight, seen at
+        // 10:00, gives 1 day 14 h, so Days is 1 and the text shows 2.
+        if (now.Date< lastOrder.Date.Date)
         {
             var temp1diffDay = diffDay.Days + 1;
             // Any language other than "ar" gets the Hebrew text.
@@ -627,10 +628,11 @@ namespace ClientSide.Components.Pages;
         int secs = diff.Seconds;
 
         // 🔥 בדיקה: אם זו השנייה האחרונה
-        if (secs == 1 && mins == 0 && hours == 0)
+        if (diff.TotalSeconds <= 1)
         {
-                // With one second left, the last order is fetched again. This either restarts the
-                // countdown for the next order or sets hasActiveOrder false, which hides the
+                // From one second left on, including a tick that comes late, the last order is
+                // fetched again on every tick. Once the appointment has begun this either restarts
+                // the countdown for the next order or sets hasActiveOrder false, which hides the
                 // reminder.
                 await CheckLastOrderAsync();
             
@@ -652,7 +654,7 @@ namespace ClientSide.Components.Pages;
 
 
         
-    };
+    });
 
     countdownTimer.Start();
 }
@@ -751,4 +753,6 @@ namespace ClientSide.Components.Pages;
 
 
     }
+
+    public void Dispose() => countdownTimer?.Dispose();
 }

@@ -216,15 +216,21 @@ namespace ClientSide.Components.Pages
                 var result = await _BarberSchedule
                     .GetScheduleByDay(BarberId, engDay, Services, date);
 
-                // A failed result leaves the list empty, which the page shows as no available
-                // times.
-                if (result.IsSucceeded && result.Value != null)
+                // The slots are kept only while their day is still the one shown, since a quick
+                // second arrow click can start a later load that ends first. A failed result
+                // leaves the list empty and says why.
+                if (result.IsSucceeded && result.Value != null && date == Days[SelectedIndex].Date)
                 {
                     AvailableSlots = result.Value;
+                }
+                else if (!result.IsSucceeded)
+                {
+                    _AlertService.ShowAlert(result.Comment, AlertType.Error);
                 }
             }
             catch (Exception ex)
             {                    
+                _AlertService.ShowAlert(ex.Message, AlertType.Error);
             }
             finally
             {

@@ -33,6 +33,9 @@ public abstract class AppTest : BunitContext
     }
 
     protected T Get<T>() where T : notnull => Services.GetRequiredService<T>();
+
+    /// <summary>Has the app's services call the API through handler, when registered before any is used.</summary>
+    protected void CallApiThrough(DelegatingHandler handler) => Services.AddSingleton(api.CreateDefaultClient(handler));
     protected AlertService Alert => Get<AlertService>();
     protected string Location => Get<NavigationManager>().Uri;
     protected static DateTime Tomorrow => new DateTimeService().IsraelNow().Date.AddDays(1);

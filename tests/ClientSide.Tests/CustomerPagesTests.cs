@@ -92,6 +92,47 @@ public class HomeTests : AppTest
         Assert.Equal(AlertType.Success, Alert.Type);
         Assert.Null((await Get<IOrderService>().GetLastOrder(Customer)).Value);
     }
+
+    [Fact]
+    public async Task The_reminder_goes_once_the_booking_has_begun()
+    {
+        await SignIn(Customer);
+        var barber = await AddBarber();
+        await Book(barber, new DateTimeService().IsraelNow().AddSeconds(3), Customer);
+
+        var cut = Render<Home>();
+        WaitFor(cut, () => _ = cut.Find(".order-reminder-collapsible"));
+        WaitFor(cut, () => Assert.Empty(cut.FindAll(".order-reminder-collapsible")), 8);
+    }
+
+    [Fact]
+    public async Task Leaving_the_page_stops_its_countdown()
+    {
+        var lookups = new CountLookups();
+        CallApiThrough(lookups);
+        await SignIn(Customer);
+        var barber = await AddBarber();
+        await Book(barber, new DateTimeService().IsraelNow().AddSeconds(3.5), Customer);
+
+        var cut = Render<Home>();
+        WaitFor(cut, () => _ = cut.Find(".order-reminder-collapsible"));
+        await DisposeComponentsAsync();
+        var count = lookups.Count;
+        Thread.Sleep(4000);
+        Assert.Equal(count, lookups.Count);
+    }
+
+    /// <summary>Counts the requests for a customer's last booking.</summary>
+    private sealed class CountLookups : DelegatingHandler
+    {
+        public int Count;
+
+        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken token)
+        {
+            if (request.RequestUri!.AbsolutePath.Contains("orders/last")) Interlocked.Increment(ref Count);
+            return base.SendAsync(request, token);
+        }
+    }
 }
 
 /// <summary>The pages when the booking API can't be reached.</summary>
@@ -235,6 +276,32 @@ public class ScheduleViewTests : AppTest
         }
         Assert.True(cut.FindAll(".arrow-btn")[1].HasAttribute("disabled"));
         Assert.Equal(Tomorrow.AddDays(5).ToString("MM/dd/yyyy"), cut.Find(".chosen-date").TextContent);
+    }
+
+    [Fact]
+    public async Task Slots_that_come_late_stay_off_the_day_shown_since()
+    {
+        var release = new TaskCompletionSource();
+        CallApiThrough(new HoldAnswers($"date={Tomorrow:yyyy-MM-dd}", release.Task));
+        var cut = Open(await AddBarber());
+        cut.FindAll(".arrow-btn")[1].Click();
+        cut.FindAll(".arrow-btn")[1].Click();
+        WaitFor(cut, () => Assert.Empty(cut.FindAll(".loading-area")));
+        release.SetResult();
+        Settle(cut);
+        Assert.Equal(Tomorrow.AddDays(1).ToString("MM/dd/yyyy"), cut.Find(".chosen-date").TextContent);
+        Assert.Empty(Slots(cut));
+    }
+
+    /// <summary>Holds back the answers to the requests whose address holds text until released.</summary>
+    private sealed class HoldAnswers(string text, Task released) : DelegatingHandler
+    {
+        protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken token)
+        {
+            var response = await base.SendAsync(request, token);
+            if (request.RequestUri!.ToString().Contains(text)) await released;
+            return response;
+        }
     }
 
     [Fact]
