@@ -58,6 +58,8 @@ namespace ClientSide.Components.AdminComponents
         private string editingShiftSelectedDay;
         private string editingShiftStartTimeString;
         private string editingShiftEndTimeString;
+        // Shift times are typed as H:MM or HH:MM, in both the add and the edit form.
+        private const string ShiftTimeFormat = @"h\:mm";
 
         /// <summary>
         /// Injected properties are set before OnInitializedAsync runs. The default! only silences
@@ -1133,8 +1135,8 @@ namespace ClientSide.Components.AdminComponents
             // Only H:MM or HH:MM is taken, so "9:00" and "09:00" both give 9 hours and a bare
             // number such as "17" is refused. Start and end are not compared here, so whatever
             // order was typed is sent on.
-            if (!TimeSpan.TryParseExact(newShiftStartTimeString, @"h\:mm", CultureInfo.InvariantCulture, out var startTime) ||
-                !TimeSpan.TryParseExact(newShiftEndTimeString, @"h\:mm", CultureInfo.InvariantCulture, out var endTime))
+            if (!TimeSpan.TryParseExact(newShiftStartTimeString, ShiftTimeFormat, CultureInfo.InvariantCulture, out var startTime) ||
+                !TimeSpan.TryParseExact(newShiftEndTimeString, ShiftTimeFormat, CultureInfo.InvariantCulture, out var endTime))
             {
                 _Alert.ShowAlert("تنسيق الوقت غير صحيح (HH:MM)", AlertType.Error);
                 return;
@@ -1188,8 +1190,8 @@ namespace ClientSide.Components.AdminComponents
 
         private async Task ConfirmEditShift()
         {
-            if (!TimeSpan.TryParseExact(editingShiftStartTimeString, @"h\:mm", CultureInfo.InvariantCulture, out var startTime) ||
-                !TimeSpan.TryParseExact(editingShiftEndTimeString, @"h\:mm", CultureInfo.InvariantCulture, out var endTime))
+            if (!TimeSpan.TryParseExact(editingShiftStartTimeString, ShiftTimeFormat, CultureInfo.InvariantCulture, out var startTime) ||
+                !TimeSpan.TryParseExact(editingShiftEndTimeString, ShiftTimeFormat, CultureInfo.InvariantCulture, out var endTime))
             {
                 _Alert.ShowAlert("تنسيق الوقت غير صحيح (HH:MM)", AlertType.Error);
                 return;
