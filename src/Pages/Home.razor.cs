@@ -601,24 +601,24 @@ namespace ClientSide.Components.Pages;
         // 10:00, gives 1 day 14 h, so Days is 1 and the text shows 2.
         if (now.Date< lastOrder.Date.Date)
         {
-            var temp1diffDay = diffDay.Days + 1;
+            var daysLeft = diffDay.Days + 1;
             // Any language other than "ar" gets the Hebrew text.
             if (StaticValues.LangSelected == "ar") {
-                CountdownText = $"باقي {temp1diffDay} من الايام";
+                CountdownText = $"باقي {daysLeft} من الايام";
 
                 await InvokeAsync(StateHasChanged);
                 return;
 
             }
 
-            CountdownText = $"נשארו עוד {temp1diffDay} ימים";
+            CountdownText = $"נשארו עוד {daysLeft} ימים";
 
             await InvokeAsync(StateHasChanged);
             return;
         }
 
         // חישוב ימים בנפרד
-        int daysh = diffDay.Days;
+        int days = diffDay.Days;
 
         
         // These are components of diff, not totals, and diff.Days is left out. That holds because
@@ -641,12 +641,12 @@ namespace ClientSide.Components.Pages;
 
             if (StaticValues.LangSelected == "ar")
             {
-                CountdownText = $"باقي {daysh} من الايام و {hours} ساعة و {mins} دقيقة و {secs} ثانية";
+                CountdownText = $"باقي {days} من الايام و {hours} ساعة و {mins} دقيقة و {secs} ثانية";
                 await InvokeAsync(StateHasChanged);
             }
             else
             {
-                CountdownText = $"נשארו עוד {daysh} ימים, {hours} שעות, {mins} דקות ו-{secs} שניות";
+                CountdownText = $"נשארו עוד {days} ימים, {hours} שעות, {mins} דקות ו-{secs} שניות";
                 await InvokeAsync(StateHasChanged);
             }
 
