@@ -76,8 +76,8 @@ namespace ClientSide.Components.AdminComponents
             builder.OpenElement(11, "input");
             builder.AddAttribute(12, "type", "text");
             builder.AddAttribute(13, "placeholder", "ادخل رقم الهاتف");
-            builder.AddAttribute(14, "value", BindConverter.FormatValue(searchPhoneNumber, (CultureInfo)null));
-            builder.AddAttribute(15, "onchange", EventCallback.Factory.CreateBinder(this, value => searchPhoneNumber = value, searchPhoneNumber, (CultureInfo)null));
+            builder.AddAttribute(14, "value", BindConverter.FormatValue(searchPhoneNumber));
+            builder.AddAttribute(15, "onchange", EventCallback.Factory.CreateBinder(this, value => searchPhoneNumber = value, searchPhoneNumber));
             // This pairs the onchange binder with the value attribute, so the renderer treats the
             // browser-side value as already updated. Without it the diff can overwrite the text
             // being typed.
@@ -168,8 +168,8 @@ namespace ClientSide.Components.AdminComponents
             builder.OpenElement(59, "div");
             builder.AddAttribute(60, "class", "input-group");
             builder.OpenElement(61, "select");
-            builder.AddAttribute(62, "value", BindConverter.FormatValue(selectedBarberId, (CultureInfo)null));
-            builder.AddAttribute(63, "onchange", EventCallback.Factory.CreateBinder(this, value => selectedBarberId = value, selectedBarberId, (CultureInfo)null));
+            builder.AddAttribute(62, "value", BindConverter.FormatValue(selectedBarberId));
+            builder.AddAttribute(63, "onchange", EventCallback.Factory.CreateBinder(this, value => selectedBarberId = value, selectedBarberId));
             builder.SetUpdatesAttributeName("value");
             builder.OpenElement(64, "option");
             // 0 is the "no barber" sentinel. The checks before rendering break controls, and in
