@@ -9,7 +9,7 @@ namespace ClientSide.Components.Layout
 {
     public class NavMenu : ComponentBase
     {
-        [Inject] private LocalizationService _loj { get; set; } = default!;
+        [Inject] private LocalizationService _Lang { get; set; } = default!;
         [Inject] private NavigationManager _nav { get; set; } = default!;
         [Inject] private IUserService _userservice { get; set; } = default!;
         [Inject] private PhoneNumberService PhoneService { get; set; } = default!;
@@ -52,7 +52,7 @@ namespace ClientSide.Components.Layout
             builder.AddComponentParameter(15, "Match", NavLinkMatch.All);
             builder.AddAttribute(16, "ChildContent", (RenderFragment)((builder2) =>
             {
-                builder2.AddContent(17, _loj["nav-home"]);
+                builder2.AddContent(17, _Lang["nav-home"]);
             }
             )
             );
@@ -64,7 +64,7 @@ namespace ClientSide.Components.Layout
             builder.AddComponentParameter(20, "href", "/aboutus");
             builder.AddAttribute(21, "ChildContent", (RenderFragment)((builder2) =>
             {
-                builder2.AddContent(22, _loj["nav-About"]);
+                builder2.AddContent(22, _Lang["nav-About"]);
                 
             }
             )
@@ -75,7 +75,7 @@ namespace ClientSide.Components.Layout
                 builder.OpenElement(23, "span");
                 builder.AddAttribute(24, "class", "welcome-text");
                 builder.AddAttribute(25, "b-lao3r7nlgp");
-                builder.AddContent(26, _loj["nav-Welcome"]);
+                builder.AddContent(26, _Lang["nav-Welcome"]);
                 builder.AddContent(27, ": ");
                 builder.AddContent(28, phoneNumber);
                 builder.CloseElement();
@@ -86,7 +86,7 @@ namespace ClientSide.Components.Layout
                     builder.AddComponentParameter(30, "href", "/admin");
                     builder.AddAttribute(31, "ChildContent", (RenderFragment)((builder2) =>
                     {
-                        builder2.AddContent(32, _loj["nav-Admin"]);
+                        builder2.AddContent(32, _Lang["nav-Admin"]);
                     }
                     )
                     );
@@ -96,7 +96,7 @@ namespace ClientSide.Components.Layout
                 builder.AddComponentParameter(34, "href", "/Settings");
                 builder.AddAttribute(35, "ChildContent", (RenderFragment)((builder2) =>
                 {
-                    builder2.AddContent(36, _loj["SettingNav"]);
+                    builder2.AddContent(36, _Lang["SettingNav"]);
                 }
                 )
                 );
@@ -110,7 +110,7 @@ namespace ClientSide.Components.Layout
                 builder.AddComponentParameter(38, "href", "/PhonAuth");
                 builder.AddAttribute(39, "ChildContent", (RenderFragment)((builder2) =>
                 {
-                    builder2.AddContent(40, _loj["LoginNav"]);
+                    builder2.AddContent(40, _Lang["LoginNav"]);
                 }
                 )
                 );
@@ -173,7 +173,7 @@ namespace ClientSide.Components.Layout
         {
             // Any value other than "ar" switches to "ar".
             StaticValues.LangSelected = StaticValues.LangSelected == "ar" ? "he" : "ar";
-            _loj.SetLanguage(StaticValues.LangSelected);
+            _Lang.SetLanguage(StaticValues.LangSelected);
             // A forced reload makes every component render its strings again in the new language.
             _nav.NavigateTo("/", forceLoad: true);
         }
