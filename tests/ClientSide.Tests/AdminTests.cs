@@ -206,16 +206,29 @@ public class ImagesManagementTests : AppTest
 
 public class AppManagementTests : AppTest
 {
+    /// <summary>The panel, once its barber list has loaded.</summary>
+    private IRenderedComponent<AppManagement> OpenPanel()
+    {
+        var cut = Render<AppManagement>();
+        WaitFor(cut, () => Assert.Equal(2, cut.FindAll(".barber-break-management option").Count));
+        return cut;
+    }
+
+    private IRenderedComponent<AppManagement> FindUser(string phone)
+    {
+        var cut = OpenPanel();
+        cut.Find(".user-management input").Change(phone);
+        cut.Find(".search-btn").Click();
+        return cut;
+    }
+
     [Fact]
     public async Task Finds_a_user_and_bans_and_unbans_them()
     {
         await RequestCode(Customer);
         await SignIn(Admin);
         await AddBarber();
-        var cut = Render<AppManagement>();
-        WaitFor(cut, () => Assert.Equal(2, cut.FindAll(".barber-break-management option").Count));
-        cut.Find(".user-management input").Change(Customer);
-        cut.Find(".search-btn").Click();
+        var cut = FindUser(Customer);
         WaitFor(cut, () => Assert.Contains("Karim", cut.Find(".user-card").TextContent));
 
         cut.Find(".toggle-ban-btn").Click();
@@ -233,10 +246,7 @@ public class AppManagementTests : AppTest
         await RequestCode(Admin);
         await SignIn(Customer);
         await AddBarber();
-        var cut = Render<AppManagement>();
-        WaitFor(cut, () => Assert.Equal(2, cut.FindAll(".barber-break-management option").Count));
-        cut.Find(".user-management input").Change(Admin);
-        cut.Find(".search-btn").Click();
+        var cut = FindUser(Admin);
         WaitFor(cut, () => _ = cut.Find(".toggle-ban-btn"));
         cut.Find(".toggle-ban-btn").Click();
         WaitFor(cut, () => Assert.NotEmpty(cut.Find(".error").TextContent));
@@ -247,8 +257,7 @@ public class AppManagementTests : AppTest
     public async Task Sets_and_stops_a_barbers_break()
     {
         var barber = await AddBarber();
-        var cut = Render<AppManagement>();
-        WaitFor(cut, () => Assert.Equal(2, cut.FindAll(".barber-break-management option").Count));
+        var cut = OpenPanel();
         cut.Find(".barber-break-management select").Change(barber.Id.ToString());
         cut.FindAll("input[type=datetime-local]")[0].Change("2030-01-01T10:00:00");
         cut.FindAll("input[type=datetime-local]")[1].Change("2030-01-01T11:00:00");
@@ -265,8 +274,7 @@ public class AppManagementTests : AppTest
     public async Task A_break_needs_both_times_with_the_start_first()
     {
         var barber = await AddBarber();
-        var cut = Render<AppManagement>();
-        WaitFor(cut, () => Assert.Equal(2, cut.FindAll(".barber-break-management option").Count));
+        var cut = OpenPanel();
         cut.Find(".barber-break-management select").Change(barber.Id.ToString());
         Button(cut, "تعيين الاستراحة").Click();
         Assert.Equal("يرجى تحديد وقت البداية والنهاية للاستراحة.", cut.Find(".info-message").TextContent);
